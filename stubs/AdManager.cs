@@ -1,0 +1,35 @@
+// Stand-in for the ad, share and leaderboard services: it says what it is asked, and a rewarded video is always watched to the end.
+using System;
+using UnityEngine;
+
+public class AdManager
+{
+	public static AdManager instance = new AdManager();
+
+	public enum PageType { InGame, PreLF, LF, LC }
+
+	public enum RewardType { Coins }
+
+	public void RunActions(PageType page, int level, int value) => Debug.Log("Ads: actions of the " + page + " page, " + level + ", " + value);
+
+	public void ShowRewardVideo(int amount, RewardType reward)
+	{
+		Debug.Log("Ads: rewarded video watched, reward " + amount + " " + reward);
+		if (reward == RewardType.Coins)
+			StaticVariables.iTotalCoins += amount;
+	}
+
+	public void ShowRewardVideoWithCallback(Action<bool> done)
+	{
+		Debug.Log("Ads: rewarded video watched");
+		done(true);
+	}
+
+	public void ShareIT() => Debug.Log("Share: the game is shared");
+
+	public void ShowLCMoreGames() => Debug.Log("Ads: more games shown");
+
+	public void HideLCMoreGames() => Debug.Log("Ads: more games hidden");
+
+	public void SubmitScore(int score) => Debug.Log("Leaderboard: score " + score + " submitted");
+}
