@@ -21,6 +21,11 @@ public class ShopHandler : MonoBehaviour {
 	public GameObject obj_Prev,obj_Next;
 	bool isTouch=true;
 
+	void OnEnable()
+	{
+		SetSelectedPage ();
+	}
+
 	public void SetSelectedPage()
 	{
 		obj_Store.SetActive (false);
@@ -36,8 +41,23 @@ public class ShopHandler : MonoBehaviour {
 		obj_GemsUnselected.SetActive (false);
 		
 
-		obj_StoreSelected.SetActive (true);
-		obj_Store.SetActive (true);
+		if (iSelectedPage == 1) {
+			obj_StoreSelected.SetActive (true);
+			obj_Store.SetActive (true);
+			SetData_Store ();
+		} else if (iSelectedPage == 2) {
+			obj_CashSelected.SetActive (true);
+			obj_Cash.SetActive (true);
+			SetData_Cash ();
+		} else if (iSelectedPage == 3) {
+			obj_GemsSelected.SetActive (true);
+			obj_Gem.SetActive (true);
+			SetData_Gem ();
+		}
+		obj_StoreUnselected.SetActive (iSelectedPage != 1);
+		obj_CashUnselected.SetActive (iSelectedPage != 2);
+		obj_GemsUnselected.SetActive (iSelectedPage != 3);
+		CheckForNextPrev ();
 
 		isTouch = true;
 	}
@@ -111,7 +131,7 @@ public class ShopHandler : MonoBehaviour {
 		{
 			obj_Prev.SetActive (false);
 		}
-		else if (iSelectedPage == 2)
+		else if (iSelectedPage >= 2)
 		{
 			obj_Next.SetActive (false);
 		}
