@@ -240,8 +240,11 @@ namespace UnityEngine
 			objects.Remove(o);
 		}
 
-		internal static void Send(Component c, string message) =>
-			c.GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(c, null);
+		// a Unity message: the script's method of that name, public or private, or null where it has none
+		internal static MethodInfo Message(Component c, string message) =>
+			c.GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+
+		internal static void Send(Component c, string message) => Message(c, message)?.Invoke(c, null);
 
 		internal static void Step(MonoBehaviour owner, IEnumerator routine)
 		{

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -58,7 +57,7 @@ public class iTween : MonoBehaviour
 			float value = Lerp(Get("from"), Get("to"), e);
 			foreach (var c in ((GameObject)args["onupdatetarget"]).components.ToList())
 			{
-				var method = c.GetType().GetMethod((string)args["onupdate"], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				var method = PlayerLoop.Message(c, (string)args["onupdate"]);
 				method?.Invoke(c, new[] { Convert.ChangeType(value, method.GetParameters()[0].ParameterType) });
 			}
 		}
