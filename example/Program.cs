@@ -91,7 +91,7 @@ public static class Program
 		var words = line.Split(' ', 2);
 		if (words[0] == "wait")
 		{
-			PlayerLoop.Run(float.Parse(words[1]));
+			PlayerLoop.Run(words.Length < 2 ? 0 : float.Parse(words[1]));
 			return;
 		}
 		var names = (words[0] + ".").Split('.');
@@ -103,6 +103,11 @@ public static class Program
 			return;
 		}
 		var type = method.GetParameters().FirstOrDefault()?.ParameterType;
+		if (type != null && words.Length < 2)
+		{
+			Console.WriteLine("  " + words[0] + " needs a value");
+			return;
+		}
 		var argument = type == null ? null : type.IsEnum ? Enum.Parse(type, words[1]) : Convert.ChangeType(words[1], type);
 		method.Invoke(script, type == null ? null : new[] { argument });
 	}

@@ -91,8 +91,6 @@ public class UIHandler : MonoBehaviour {
 		}
 		
 
-		Showtaskpage ();
-
 		if (StaticVariables.iCurrentLevel != 1) {
 			Showtaskpage ();
 		} else {
@@ -148,11 +146,10 @@ public class UIHandler : MonoBehaviour {
 					Closepause ();
 					Levelfailpage ();
 				} else if (_btnName == "Sound") {
-					Time.timeScale = 1;
 					if (SoundsHandler.Instance) {
 						SoundsHandler.Instance.ChangeSoundState ();
 					}
-					Invoke ("checkForSoundButtons", 0.1f);
+					checkForSoundButtons ();
 				} else if (_btnName == "Home") {
 					Time.timeScale = 1;
 
@@ -422,8 +419,6 @@ public class UIHandler : MonoBehaviour {
 if(result)
 		{
 	SceneManager.LoadScene ("MenuScene");
-}
-});
 
 		char[] a = StaticVariables.strUnlockedGun.ToCharArray();
 		a[4] = '1';
@@ -431,6 +426,8 @@ if(result)
 		StaticVariables.strUnlockedGun = new string (a);
 		obj_giftbox.SetActive (false);
 		PlayerPrefs.SetString (StaticVariables.gun5unlocked, "true");
+}
+});
 	}
 
 	public void freebullets(){

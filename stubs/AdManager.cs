@@ -1,4 +1,4 @@
-// Stand-in for the ad, share and leaderboard services: it says what it is asked, and a rewarded video is always watched to the end.
+// Stand-in for the ad, share and leaderboard services: it says what it is asked, and a rewarded video is watched to the end unless a test says it is skipped.
 using System;
 using UnityEngine;
 
@@ -19,10 +19,12 @@ public class AdManager
 			StaticVariables.iTotalCoins += amount;
 	}
 
+	public bool videoWatched = true;
+
 	public void ShowRewardVideoWithCallback(Action<bool> done)
 	{
-		Debug.Log("Ads: rewarded video watched");
-		done(true);
+		Debug.Log("Ads: rewarded video " + (videoWatched ? "watched" : "skipped"));
+		done(videoWatched);
 	}
 
 	public void ShareIT() => Debug.Log("Share: the game is shared");

@@ -33,10 +33,11 @@ public class GameSceneTests
 	}
 
 	[Fact]
-	public void LevelOneShowsHelpThenTaskPageAgain()
+	public void LevelOneShowsHelpThenTaskPage()
 	{
-		Play(1);
+		Scene.Start("GameScene 1");
 		Assert.True(UI.Helpimage.activeSelf);
+		Assert.False(UI.obj_Taskpopup.activeSelf);
 		Assert.False(UI.obj_freebullets.activeSelf);
 		PlayerLoop.Run(7.5f);
 		Assert.True(UI.Helpimage.activeSelf);
@@ -78,10 +79,9 @@ public class GameSceneTests
 		UI.OnButtonClick("Sound");
 		Assert.Equal(0, StaticVariables.iSoundStatus);
 		Assert.Equal(0, AudioListener.volume);
-		PlayerLoop.Run(0.05f);
-		Assert.Null(UI.Sound_text.text);
-		PlayerLoop.Run(0.1f);
 		Assert.Equal("Sound On", UI.Sound_text.text);
+		Assert.True(UI.obj_Pause.activeSelf);
+		Assert.Equal(0, Time.timeScale);
 		UI.OnButtonClick("Sound");
 		PlayerLoop.Run(0.2f);
 		Assert.Equal("Sound Off", UI.Sound_text.text);
@@ -192,6 +192,12 @@ public class GameSceneTests
 		Assert.True(UI.freebullet);
 		Assert.False(UI.obj_freebullets.activeSelf);
 
+		AdManager.instance.videoWatched = false;
+		UI.Gun5claim();
+		Assert.Equal("10000", StaticVariables.strUnlockedGun);
+		Assert.True(UI.obj_giftbox.activeSelf);
+		Assert.Equal("", PlayerPrefs.GetString("gun5unlocked"));
+		AdManager.instance.videoWatched = true;
 		UI.Gun5claim();
 		Assert.Equal("10001", StaticVariables.strUnlockedGun);
 		Assert.False(UI.obj_giftbox.activeSelf);

@@ -12,6 +12,7 @@ static class Scene
 	public static void Reset()
 	{
 		PlayerLoop.Reset();
+		AdManager.instance = new AdManager();
 		StaticVariables.iSoundStatus = 1;
 		StaticVariables.iCurrentLevel = 1;
 		StaticVariables.iUnlockLevels = 1;
