@@ -83,7 +83,6 @@ public class GameSceneTests
 		Assert.True(UI.obj_Pause.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 		UI.OnButtonClick("Sound");
-		PlayerLoop.Run(0.2f);
 		Assert.Equal("Sound Off", UI.Sound_text.text);
 		Assert.Equal(1, StaticVariables.iSoundStatus);
 		UI.ShowPausepage();
