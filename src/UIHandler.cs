@@ -40,7 +40,7 @@ public class UIHandler : MonoBehaviour {
 	public GameObject obj_LF,obj_LC, obj_Pause,obj_Taskpopup, obj_Prelclfailpage;
 
 	public GameObject obj_giftbox,obj_freebullets;
-	bool prelvlavtive=false;
+	bool isPreLevelFailShown=false;
 
 	// UI COMMON
 	public GameObject obj_headshotText;
@@ -99,7 +99,7 @@ public class UIHandler : MonoBehaviour {
 		}
 
 		AdManager.instance.RunActions (AdManager.PageType.InGame, 1, 0);
-		prelvlavtive = false;
+		isPreLevelFailShown = false;
 		SetStartData ();
 		if (StaticVariables.iSoundStatus == 1) {
 			if (SoundsHandler.Instance) {
@@ -116,7 +116,7 @@ public class UIHandler : MonoBehaviour {
 
 	void Update()
 	{
-		if (prelvlavtive)
+		if (isPreLevelFailShown)
 		{
 
 			Colorciecle.fillAmount -= 0.004f;
@@ -238,7 +238,7 @@ public class UIHandler : MonoBehaviour {
 	{
 		StaticVariables.mGameState = eGameState.None;
 		obj_Prelclfailpage.SetActive(true);
-		prelvlavtive = true;
+		isPreLevelFailShown = true;
 
 		SetInGameUIVisibility (false);
 		AdManager.instance.RunActions (AdManager.PageType.PreLF, StaticVariables.iCurrentLevel, 0);
@@ -259,7 +259,7 @@ public class UIHandler : MonoBehaviour {
 	
 
 			StaticVariables.mGameState = eGameState.None;
-			prelvlavtive = false;
+			isPreLevelFailShown = false;
 			obj_Prelclfailpage.SetActive (false);
 			levelScore = StaticVariables.iCurrentLevel * 180;
 			if (levelScore > 450) {
@@ -420,10 +420,9 @@ if(result)
 		{
 	SceneManager.LoadScene ("MenuScene");
 
-		char[] a = StaticVariables.strUnlockedGun.ToCharArray();
-		a[4] = '1';
-		StaticVariables.strUnlockedGun = string.Empty;
-		StaticVariables.strUnlockedGun = new string (a);
+		char[] unlockedGuns = StaticVariables.strUnlockedGun.ToCharArray();
+		unlockedGuns[4] = '1';
+		StaticVariables.strUnlockedGun = new string (unlockedGuns);
 		obj_giftbox.SetActive (false);
 		PlayerPrefs.SetString (StaticVariables.gun5unlocked, "true");
 }
