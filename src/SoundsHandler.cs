@@ -36,15 +36,15 @@ public class SoundsHandler : MonoBehaviour {
 			StaticVariables.iSoundStatus = 1;
 		}
 		updateVolumeItween (StaticVariables.iSoundStatus);
-		AudioListener.volume = (float)StaticVariables.iSoundStatus;
+		AudioListener.volume = StaticVariables.iSoundStatus;
 		_BGSoundsource.volume = 0.5f;
 		print ("Sound" + StaticVariables.iSoundStatus);
 	}
 
 	void SetSoundOnAwake()
 	{
-		_EffectsSoundssource.volume = (float)StaticVariables.iSoundStatus;
-		BGVolume=Mathf.Min((float)StaticVariables.iSoundStatus,0.5f);
+		_EffectsSoundssource.volume = StaticVariables.iSoundStatus;
+		BGVolume=Mathf.Min(StaticVariables.iSoundStatus,0.5f);
 		updateVolumeItween (BGVolume);
 	}
 
@@ -68,10 +68,10 @@ public class SoundsHandler : MonoBehaviour {
 		_BGSoundsource.Play();
 		_BGSoundsource.volume = 0;
 
-		 BGVolume=Mathf.Min((float)StaticVariables.iSoundStatus,0.5f);
+		 BGVolume=Mathf.Min(StaticVariables.iSoundStatus,0.5f);
 		if (mSource == eBGSoundSource.GamePlay)
 		{
-			BGVolume=Mathf.Min((float)StaticVariables.iSoundStatus,0.7f);
+			BGVolume=Mathf.Min(StaticVariables.iSoundStatus,0.7f);
 		}
 		FadeVolumeOfBG (false);
 	}
